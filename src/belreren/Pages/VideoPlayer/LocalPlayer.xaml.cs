@@ -1,0 +1,292 @@
+using System;
+using System.ComponentModel;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Media;
+using System.Windows.Media.Animation;
+using System.Windows.Threading;
+using ffmpgeHelper;
+using libmpv.Extensions;
+using libmpv.Host;
+using libmpv.Option;
+using libmpv.Player;
+using libthemes.Controls.Loaders;
+using libthemes.Controls.TextBoxes;
+using libthemes.Interactivity;
+using belreren.Controls.Epg;
+using belreren.Controls.Notification;
+using belreren.Controls.Schedule;
+using belreren.Database;
+using belreren.DLNA;
+using belreren.Helpers;
+using belreren.Helpers.RecordingHelpers;
+using belreren.Models.M3UModels;
+using belreren.Playlist;
+using belreren.Resources;
+
+namespace belreren.Pages.VideoPlayer
+{
+    public partial class LocalPlayer : Page, INotifyPropertyChanged
+    {
+        private void PlaylistButton_Click(object sender, RoutedEventArgs e)
+        {
+            ClickTogglePlaylist();
+        }
+
+        private void DigitalClockButton_Click(object sender, RoutedEventArgs e)
+        {
+            MainWindow.ConfigMng.Instance.IsDigitalClock = !MainWindow.ConfigMng.Instance.IsDigitalClock;
+
+            if (MainWindow.ConfigMng.Instance.IsDigitalClock)
+            {
+                if (RecStart.IsChecked)
+                {
+                    RecordingPulse.Margin = new Thickness(0, 95, 30, 0);
+                    RecRemaining.Margin = new Thickness(0, 160, 30, 0);
+                }
+
+                var dtm = DateTime.Now;
+                DigClock.Opacity = 0;
+                DigClock.Hours = dtm.Hour;
+                DigClock.Minutes = dtm.Minute;
+                DigClock.Seconds = dtm.Second;
+                _clockTtimer.Start();
+                this.GetStoryboardResource<Storyboard>("ShowDigitalClock").Clone().Begin(DigClock);
+            }
+            else
+            {
+                _clockTtimer.Stop();
+                this.GetStoryboardResource<Storyboard>("HideDigitalClock").Clone().Begin(DigClock);
+                RecordingPulse.Margin = new Thickness(0, 55, 30, 0);
+                RecRemaining.Margin = new Thickness(0, 120, 30, 0);
+            }
+        }
+
+        private async void ReloadAccountButton_Click(object sender, RoutedEventArgs e)
+        {
+            switch (AccountType)
+            {
+                case AccountType.Xtream:
+                    await Reload_Xtream();
+                    break;
+
+                case AccountType.M3U:
+                case AccountType.StalkerPortal:
+                    await Reload_M3u();
+                    break;
+            }
+        }
+
+        private void HidePlaylist_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                var sb = _sbOpacityDown.Clone();
+                sb.Completed += delegate
+                {
+                    RightPanel.Visibility = Visibility.Collapsed;
+                    TogglePlaylist = false;
+                    if (BottomBar.Opacity > 0)
+                    {
+                        var sbTwo = _sbOpacityUpRightArrow.Clone();
+                        BorderShowList.Visibility = Visibility.Visible;
+                        sbTwo.Begin(BorderShowList);
+                        var anim = new ThicknessAnimation
+                        {
+                            To = new Thickness(0, 0, 0, 0),
+                            Duration = _thicknessDuration
+                        };
+                        BorderShowList.BeginAnimation(MarginProperty, anim);
+                    }
+                };
+                sb.Begin(RightPanel);
+
+                var to = MainWindow.ConfigMng.Instance.PlaylistWidth - MainWindow.ConfigMng.Instance.PlaylistWidth * 2;
+                var showListAnim = new ThicknessAnimation { To = new Thickness(0, 0, to, 0), Duration = _thicknessDuration };
+                RightPanel.BeginAnimation(MarginProperty, showListAnim);
+
+                NotificationMessage = _playerPlaylistOffString;
+                PlayerPage.Focus();
+            }
+            catch
+            {
+                // ignored
+            }
+        }
+
+        private void PlaylistTabControl_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            _tabControlCurrIndex = ((TabControl)sender).SelectedIndex;
+            if (_tabControlPrevIndex != _tabControlCurrIndex)
+            {
+                switch (_tabControlCurrIndex)
+                {
+                    case 0:
+                        AnimationTabItem(LiveDataGrid);
+                        break;
+
+                    case 1:
+                        AnimationTabItem(VodDataGrid);
+                        break;
+
+                    case 2:
+                        AnimationTabItem(SeriesDataGrid);
+                        break;
+
+                    case 3:
+                        AnimationTabItem(FavoriteDataGrid);
+                        break;
+                }
+
+                _tabControlPrevIndex = _tabControlCurrIndex;
+            }
+        }
+
+        private void AnimationTabItem(UIElement element)
+        {
+            if (element != null)
+            {
+                var translateAnimation = new DoubleAnimation
+                {
+                    From = 300,
+                    To = 0,
+                    Duration = _translateXDuration,
+                };
+
+                var translateAnimationTwo = new DoubleAnimation
+                {
+                    From = 0,
+                    To = 0,
+                    Duration = _translateYDuration,
+                };
+
+                var opacityAnimation = new DoubleAnimation
+                {
+                    From = 0,
+                    To = 1,
+                    Duration = _opacityDuration
+                };
+
+                var translateTransform = new TranslateTransform();
+                element.BeginAnimation(OpacityProperty, opacityAnimation);
+                translateTransform.BeginAnimation(TranslateTransform.XProperty, translateAnimation);
+                translateTransform.BeginAnimation(TranslateTransform.YProperty, translateAnimationTwo);
+                element.RenderTransform = translateTransform;
+            }
+        }
+
+        private void LocalPlayer_OnSizeChanged(object sender, SizeChangedEventArgs e)
+        {
+            var newWidth = e.NewSize.Width;
+
+            PlayStackPanel.Margin = newWidth < 770 ? new Thickness(0, 0, newWidth / 10, 10) : new Thickness(0, 0, 0, 10);
+            TimeTableButton.Visibility = newWidth < 700 || AccountType != AccountType.Xtream ? Visibility.Collapsed : Visibility.Visible;
+            RepeatButton.Visibility = newWidth < 640 ? Visibility.Collapsed : Visibility.Visible;
+            RecButton.Visibility = newWidth < 555 ? Visibility.Collapsed : Visibility.Visible;
+            EqualizerButton.Visibility = newWidth < 475 ? Visibility.Collapsed : Visibility.Visible;
+            AlwaysTopIcon.Visibility = newWidth < 395 ? Visibility.Collapsed : Visibility.Visible;
+            FullscreenButton.Visibility = newWidth < 305 ? Visibility.Collapsed : Visibility.Visible;
+            MuteButton.Visibility = newWidth < 590 ? Visibility.Collapsed : Visibility.Visible;
+            VolumeSlider.Visibility = newWidth < 495 ? Visibility.Collapsed : Visibility.Visible;
+
+            if (RightPanel.Width > ActualWidth - 100)
+            {
+                var newSize = ActualWidth - 100;
+                RightPanel.Width = newSize;
+                MainWindow.ConfigMng.Instance.PlaylistWidth = newSize;
+            }
+        }
+
+        private void LeftSizeGrip_OnDragDelta(object sender, System.Windows.Controls.Primitives.DragDeltaEventArgs e)
+        {
+            try
+            {
+                var newWidth = Math.Min(Math.Max(RightPanel.MinWidth, RightPanel.ActualWidth - e.HorizontalChange), RightPanel.MaxWidth);
+
+                if (newWidth > ActualWidth - 100) return;
+                RightPanel.Width = newWidth;
+                MainWindow.ConfigMng.Instance.PlaylistWidth = newWidth;
+            }
+            catch
+            {
+                // ignored
+            }
+        }
+
+        ~LocalPlayer()
+        {
+            Return();
+        }
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        protected virtual void RaisePropertyChanged(string propertyName)
+        {
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
+
+        //Mouse resize grip capture
+        private void GridResizeGrip_OnMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            if (sender is Grid grid)
+            {
+                _resizeInProcess = true;
+                grid.CaptureMouse();
+            }
+        }
+
+        private void GridResizeGrip_OnMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        {
+            if (sender is Grid grid)
+            {
+                _resizeInProcess = false;
+                grid.ReleaseMouseCapture();
+            }
+        }
+
+        private void GridResizeGrip_OnMouseMove(object sender, MouseEventArgs e)
+        {
+            if (_resizeInProcess)
+            {
+                if (sender is Grid grid)
+                {
+                    var mouse = e.GetPosition(MainWindow.Instance);
+                    var width = mouse.X;
+                    var height = mouse.Y;
+                    grid.CaptureMouse();
+                    
+                    width += 5;
+                    if (width > 5)
+                    {
+                        MainWindow.Instance.Width = width;
+                    }
+
+                    height += 5;
+                    if (height > 5)
+                    {
+                        MainWindow.Instance.Height = height;
+                    }
+                }
+            }
+        }
+
+        private void UpdateNotificationMessage()
+        {
+            if (_notificationMessage.IsNullOrEmpty())
+            {
+                NotificationPlayerInfo.Opacity = 0;
+                return;
+            }
+
+            if (IsUserInfoOpen)
+                this.GetStoryboardResource<Storyboard>("LocationPlayerInfoStart").Begin(NotificationPlayerInfo);
+            else
+                this.GetStoryboardResource<Storyboard>("LocationPlayerInfoEnd").Begin(NotificationPlayerInfo);
+
+            RaisePropertyChanged("NotificationMessage");
+        }
+    }
+}
