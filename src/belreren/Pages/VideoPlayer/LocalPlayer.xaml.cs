@@ -2,35 +2,144 @@ using System;
 using System.ComponentModel;
 using System.Linq;
 using System.Runtime.CompilerServices;
+using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
-using ffmpgeHelper;
 using libmpv.Extensions;
-using libmpv.Host;
-using libmpv.Option;
-using libmpv.Player;
-using libthemes.Controls.Loaders;
-using libthemes.Controls.TextBoxes;
-using libthemes.Interactivity;
-using belreren.Controls.Epg;
-using belreren.Controls.Notification;
-using belreren.Controls.Schedule;
-using belreren.Database;
-using belreren.DLNA;
 using belreren.Helpers;
-using belreren.Helpers.RecordingHelpers;
+using belreren.M3U.Xtream;
 using belreren.Models.M3UModels;
 using belreren.Playlist;
-using belreren.Resources;
 
 namespace belreren.Pages.VideoPlayer
 {
     public partial class LocalPlayer : Page, INotifyPropertyChanged
     {
+        private readonly DispatcherTimer _clockTtimer = new DispatcherTimer { Interval = TimeSpan.FromSeconds(1) };
+        private readonly Duration _thicknessDuration = TimeSpan.FromMilliseconds(300);
+        private readonly Duration _translateXDuration = TimeSpan.FromMilliseconds(300);
+        private readonly Duration _translateYDuration = TimeSpan.FromMilliseconds(300);
+        private readonly Duration _opacityDuration = TimeSpan.FromMilliseconds(300);
+        private readonly Storyboard _sbOpacityDown;
+        private readonly Storyboard _sbOpacityUpRightArrow;
+        private readonly string _playerPlaylistOffString = GetString("PlayerPlaylistOff");
+        private int _tabControlCurrIndex;
+        private int _tabControlPrevIndex;
+        private bool _resizeInProcess;
+        private string _notificationMessage;
+
+        public LocalPlayer()
+        {
+            InitializeComponent();
+            DataContext = this;
+            _sbOpacityDown = this.GetStoryboardResource<Storyboard>("OpacityDown");
+            _sbOpacityUpRightArrow = this.GetStoryboardResource<Storyboard>("OpacityUpRightArrow");
+            RightPanel.Width = MainWindow.ConfigMng.Instance.PlaylistWidth;
+            _clockTtimer.Tick += ClockTimer_Tick;
+            if (MainWindow.ConfigMng.Instance.IsDigitalClock)
+            {
+                ClockTimer_Tick(null, null);
+                DigClock.Opacity = 1;
+                _clockTtimer.Start();
+            }
+
+            Loaded += ReloadAccountButton_Click;
+        }
+
+        public AccountType AccountType => MainWindow.ConfigMng.Instance.AccountType;
+
+        public bool TogglePlaylist { get; set; } = true;
+
+        public bool IsUserInfoOpen { get; set; }
+
+        public string NotificationMessage
+        {
+            get { return _notificationMessage; }
+            set
+            {
+                _notificationMessage = value;
+                UpdateNotificationMessage();
+            }
+        }
+
+        private static string GetString(string name)
+        {
+            return ResourceStrings.GetResourceManager().GetString(name, ResourceStrings.GetResourceCulture());
+        }
+
+        private void ClockTimer_Tick(object sender, EventArgs e)
+        {
+            var now = DateTime.Now;
+            DigClock.Hours = now.Hour;
+            DigClock.Minutes = now.Minute;
+            DigClock.Seconds = now.Second;
+        }
+
+        private void ClickTogglePlaylist()
+        {
+            if (TogglePlaylist)
+            {
+                HidePlaylist_Click(null, null);
+                return;
+            }
+
+            TogglePlaylist = true;
+            BorderShowList.Visibility = Visibility.Collapsed;
+            RightPanel.Visibility = Visibility.Visible;
+            _sbOpacityUpRightArrow.Clone().Begin(RightPanel);
+            RightPanel.BeginAnimation(MarginProperty, new ThicknessAnimation { To = new Thickness(0), Duration = _thicknessDuration });
+        }
+
+        private void Return()
+        {
+            _clockTtimer.Stop();
+        }
+
+        private async Task Reload_Xtream()
+        {
+            var config = MainWindow.ConfigMng.Instance;
+            try
+            {
+                var client = new XtreamClient(config.Url, config.Username, config.Password);
+                var playerApi = await client.GetPlayerApiAsync();
+                if (playerApi?.user_info?.auth != 1)
+                {
+                    NotificationMessage = GetString("AccountRefused");
+                    return;
+                }
+
+                await FillPlaylist(client.PlaylistUrl);
+                SeriesDataGrid.ItemsSource = await client.GetSeriesAsync();
+            }
+            catch
+            {
+                NotificationMessage = GetString("ReloadFailed");
+            }
+        }
+
+        private async Task Reload_M3u()
+        {
+            try
+            {
+                await FillPlaylist(MainWindow.ConfigMng.Instance.Url);
+            }
+            catch
+            {
+                NotificationMessage = GetString("ReloadFailed");
+            }
+        }
+
+        private async Task FillPlaylist(string pathOrUrl)
+        {
+            var channels = await M3UReader.ReadAsync(pathOrUrl);
+            LiveDataGrid.ItemsSource = channels;
+            VodDataGrid.ItemsSource = channels.Where(channel => channel.Url.Contains("/movie/")).ToList();
+        }
+
         private void PlaylistButton_Click(object sender, RoutedEventArgs e)
         {
             ClickTogglePlaylist();

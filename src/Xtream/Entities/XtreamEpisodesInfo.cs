@@ -1,0 +1,4 @@
+namespace belreren.M3U.Xtream.Entities {
+    public class XtreamEpisodesInfo {
+    }
+}

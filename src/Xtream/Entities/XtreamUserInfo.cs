@@ -1,0 +1,5 @@
+namespace belreren.M3U.Xtream.Entities {
+    public class XtreamUserInfo {
+        public int auth { get; set; }
+    }
+}

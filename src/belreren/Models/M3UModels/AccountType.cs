@@ -1,0 +1,9 @@
+namespace belreren.Models.M3UModels
+{
+    public enum AccountType
+    {
+        M3U,
+        Xtream,
+        StalkerPortal
+    }
+}

@@ -1,0 +1,9 @@
+namespace belreren.Models.M3UModels
+{
+    public class M3UChannel
+    {
+        public string Name { get; set; }
+
+        public string Url { get; set; }
+    }
+}
