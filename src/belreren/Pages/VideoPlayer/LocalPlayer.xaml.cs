@@ -48,6 +48,8 @@ namespace belreren.Pages.VideoPlayer
             }
 
             Loaded += ReloadAccountButton_Click;
+            Loaded += delegate { if (MainWindow.ConfigMng.Instance.IsDigitalClock) _clockTtimer.Start(); };
+            Unloaded += delegate { Return(); };
         }
 
         public AccountType AccountType => MainWindow.ConfigMng.Instance.AccountType;
