@@ -19,7 +19,7 @@ namespace belreren.Pages.VideoPlayer
 {
     public partial class LocalPlayer : Page, INotifyPropertyChanged
     {
-        private readonly DispatcherTimer _clockTtimer = new DispatcherTimer { Interval = TimeSpan.FromSeconds(1) };
+        private readonly DispatcherTimer _clockTimer = new DispatcherTimer { Interval = TimeSpan.FromSeconds(1) };
         private readonly Duration _thicknessDuration = TimeSpan.FromMilliseconds(300);
         private readonly Duration _translateXDuration = TimeSpan.FromMilliseconds(300);
         private readonly Duration _translateYDuration = TimeSpan.FromMilliseconds(300);
@@ -39,16 +39,16 @@ namespace belreren.Pages.VideoPlayer
             _sbOpacityDown = this.GetStoryboardResource<Storyboard>("OpacityDown");
             _sbOpacityUpRightArrow = this.GetStoryboardResource<Storyboard>("OpacityUpRightArrow");
             RightPanel.Width = MainWindow.ConfigMng.Instance.PlaylistWidth;
-            _clockTtimer.Tick += ClockTimer_Tick;
+            _clockTimer.Tick += ClockTimer_Tick;
             if (MainWindow.ConfigMng.Instance.IsDigitalClock)
             {
                 ClockTimer_Tick(null, null);
                 DigClock.Opacity = 1;
-                _clockTtimer.Start();
+                _clockTimer.Start();
             }
 
             Loaded += ReloadAccountButton_Click;
-            Loaded += delegate { if (MainWindow.ConfigMng.Instance.IsDigitalClock) _clockTtimer.Start(); };
+            Loaded += delegate { if (MainWindow.ConfigMng.Instance.IsDigitalClock) _clockTimer.Start(); };
             Unloaded += delegate { Return(); };
         }
 
@@ -98,7 +98,7 @@ namespace belreren.Pages.VideoPlayer
 
         private void Return()
         {
-            _clockTtimer.Stop();
+            _clockTimer.Stop();
         }
 
         private async Task Reload_Xtream()
@@ -164,12 +164,12 @@ namespace belreren.Pages.VideoPlayer
                 DigClock.Hours = dtm.Hour;
                 DigClock.Minutes = dtm.Minute;
                 DigClock.Seconds = dtm.Second;
-                _clockTtimer.Start();
+                _clockTimer.Start();
                 this.GetStoryboardResource<Storyboard>("ShowDigitalClock").Clone().Begin(DigClock);
             }
             else
             {
-                _clockTtimer.Stop();
+                _clockTimer.Stop();
                 this.GetStoryboardResource<Storyboard>("HideDigitalClock").Clone().Begin(DigClock);
                 RecordingPulse.Margin = new Thickness(0, 55, 30, 0);
                 RecRemaining.Margin = new Thickness(0, 120, 30, 0);
@@ -202,9 +202,9 @@ namespace belreren.Pages.VideoPlayer
                     TogglePlaylist = false;
                     if (BottomBar.Opacity > 0)
                     {
-                        var sbTwo = _sbOpacityUpRightArrow.Clone();
+                        var sbShowList = _sbOpacityUpRightArrow.Clone();
                         BorderShowList.Visibility = Visibility.Visible;
-                        sbTwo.Begin(BorderShowList);
+                        sbShowList.Begin(BorderShowList);
                         var anim = new ThicknessAnimation
                         {
                             To = new Thickness(0, 0, 0, 0),
@@ -260,14 +260,14 @@ namespace belreren.Pages.VideoPlayer
         {
             if (element != null)
             {
-                var translateAnimation = new DoubleAnimation
+                var translateXAnimation = new DoubleAnimation
                 {
                     From = 300,
                     To = 0,
                     Duration = _translateXDuration,
                 };
 
-                var translateAnimationTwo = new DoubleAnimation
+                var translateYAnimation = new DoubleAnimation
                 {
                     From = 0,
                     To = 0,
@@ -283,8 +283,8 @@ namespace belreren.Pages.VideoPlayer
 
                 var translateTransform = new TranslateTransform();
                 element.BeginAnimation(OpacityProperty, opacityAnimation);
-                translateTransform.BeginAnimation(TranslateTransform.XProperty, translateAnimation);
-                translateTransform.BeginAnimation(TranslateTransform.YProperty, translateAnimationTwo);
+                translateTransform.BeginAnimation(TranslateTransform.XProperty, translateXAnimation);
+                translateTransform.BeginAnimation(TranslateTransform.YProperty, translateYAnimation);
                 element.RenderTransform = translateTransform;
             }
         }
