@@ -60,7 +60,7 @@ public static class FileExtensions {
 
 				int offset = 0;
 
-				using (BinaryReader reader = new System.IO.BinaryReader((System.IO.Stream)stream)) {
+				using (BinaryReader reader = new System.IO.BinaryReader(stream)) {
 
 					int read;
 
@@ -76,7 +76,7 @@ public static class FileExtensions {
 
 							byte[] grown = new byte[(int)length];
 
-							System.Buffer.BlockCopy((System.Array)buffer, 0, (System.Array)grown, 0, offset);
+							System.Buffer.BlockCopy(buffer, 0, grown, 0, offset);
 
 							buffer = grown;
 
@@ -90,7 +90,7 @@ public static class FileExtensions {
 
 					byte[] trimmed = new byte[offset];
 
-					System.Buffer.BlockCopy((System.Array)buffer, 0, (System.Array)trimmed, 0, offset);
+					System.Buffer.BlockCopy(buffer, 0, trimmed, 0, offset);
 
 					buffer = trimmed;
 
